@@ -9,8 +9,8 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
-        public static void Destroy(Object obj) => Engine.doomed.Add(obj);
-        public static void DestroyImmediate(Object obj) => Engine.Remove(obj);
+        public static void Destroy(Object obj) => Engine.doomed.Add((GameObject)obj);
+        public static void DestroyImmediate(Object obj) => Engine.Remove((GameObject)obj);
         public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
         public static T FindObjectOfType<T>() => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() => Engine.Objects().SelectMany(g => g.Live<T>()).ToArray();
@@ -119,6 +119,7 @@ namespace UnityEngine
             set => localPosition = parent == null ? value : Turn(value - parent.position, -parent.eulerAngles.z) * (1 / parent.scale);
         }
 
+        // Keeps the local values, as Unity does with worldPositionStays false (the only use here).
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (parent == null) Engine.roots.Remove(gameObject); else parent.children.Remove(this);
