@@ -38,9 +38,8 @@ public abstract class CelestialBody : MonoBehaviour
         {
             if (Spin != 0)
             {
-                // Spin is read as turns per minute, e.g. 60 gives 360 degrees per second before
-                // the Deg2Rad factor is applied.
-                float RotationSpeed = Spin / 60f * 360f * Time.deltaTime * Mathf.Deg2Rad;
+                // Spin is read as turns per minute, e.g. 60 gives 360 degrees per second.
+                float RotationSpeed = Spin / 60f * 360f * Time.deltaTime;
                 transform.Rotate(0f, 0f, RotationSpeed);
             }
         }

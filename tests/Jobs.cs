@@ -302,7 +302,7 @@ public class Jobs
         Transform star = Host.Get("Star").transform;
         float before = star.eulerAngles.z;
         Play("50");
-        Assert.Equal(before + 50 * 10 / 60f * 360 * 0.02f * Mathf.Deg2Rad, star.eulerAngles.z, 4);
+        Assert.Equal(before + 50 * 10 / 60f * 360 * 0.02f, star.eulerAngles.z, 4);
     }
 
     [Fact]
