@@ -55,15 +55,19 @@ public class Star : CelestialBody
                 tether.enabled = true;
                 // this is a bad place for this but BOOM tether is being set
                 tether.SetPositions(new[] { this.transform.position, playerPlanet.position });
-                // Each star writes TetheredStar every frame, so with several stars the result
-                // depends on update order.
+                // Each star in range writes TetheredStar every frame, so where ranges overlap the
+                // result depends on update order.
                 playerPlanet.GetComponent<PlayerPlanetController>().TetheredStar = this;
             }
             else
             {
                 // disable tether for that MIDAS powers like appearance its fricking great man :sunglasses fullness
                 tether.enabled = false;
-                playerPlanet.GetComponent<PlayerPlanetController>().TetheredStar = null;
+                // Only the tethered star lets go; another star out of range leaves it be.
+                if (playerPlanet.GetComponent<PlayerPlanetController>().TetheredStar == this)
+                {
+                    playerPlanet.GetComponent<PlayerPlanetController>().TetheredStar = null;
+                }
             }
         
         }

@@ -131,6 +131,11 @@ public class Jobs
     {
         Level();
         Star star = Host.Get("Star").GetComponent<Star>();
+        // A second star, out of range and updated later, leaves the tether alone.
+        Star far = new GameObject("FarStar").AddComponent<Star>();
+        far.gameObject.AddComponent<LineRenderer>();
+        far.transform.position = new Vector3(50, 0, 0);
+        far.RadiusOfInfluence = 8;
         Play("10");
         Assert.Null(Player.GetComponent<PlayerPlanetController>().TetheredStar);
         Assert.False(star.GetComponent<LineRenderer>().enabled);
