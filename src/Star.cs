@@ -50,7 +50,8 @@ public class Star : CelestialBody
                 // Mass over distance squared, e.g. Mass 20 at distance 2 gives 5.
                 float accelerationAmount = Mass / Mathf.Pow(distance, 2);
 
-                playerPlanet.GetComponent<Rigidbody2D>().AddForce(accelerationAmount * new Vector2(UnitVectorTowardsStar.x, UnitVectorTowardsStar.y));
+                // Added each frame but applied each physics step, so scaled by the steps this frame.
+                playerPlanet.GetComponent<Rigidbody2D>().AddForce(accelerationAmount * (Time.deltaTime / Time.fixedDeltaTime) * new Vector2(UnitVectorTowardsStar.x, UnitVectorTowardsStar.y));
 
                 tether.enabled = true;
                 // this is a bad place for this but BOOM tether is being set

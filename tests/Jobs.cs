@@ -145,6 +145,9 @@ public class Jobs
         Assert.Same(star, Player.GetComponent<PlayerPlanetController>().TetheredStar);
         Assert.True(star.GetComponent<LineRenderer>().enabled);
         Assert.Equal(-50 / 49f * 0.02f, Body.velocity.y, 4);
+        // Paused frames add no pull: the frames either side of the pause give one step each.
+        Play("1 Escape", "20", "1 Escape", "1");
+        Assert.Equal(3 * -50 / 49f * 0.02f, Body.velocity.y, 3);
     }
 
     [Fact]

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime, timeScale = 1;
+        public static float deltaTime, timeScale = 1, fixedDeltaTime = 0.02f;
     }
 
     public enum KeyCode { Escape }
