@@ -37,10 +37,9 @@ public class PlayerFollowCamera : MonoBehaviour
             transform.Translate(new Vector3(displacement.x, displacement.y, 0));
 
             // zoom out until we reach resting distance
-            float curSize = restSize;
             // Positive when the view is smaller than restSize; the zoom curve maps this gap to a
             // zoom rate, so it must return zero at zero to settle.
-            float distToRestSize = curSize - GetComponent<Camera>().orthographicSize;
+            float distToRestSize = restSize - GetComponent<Camera>().orthographicSize;
 
             float zoomOutSpeed = Time.deltaTime * combinedViewZoomVelocityCurve.Evaluate(distToRestSize);
             GetComponent<Camera>().orthographicSize = GetComponent<Camera>().orthographicSize + zoomOutSpeed;
