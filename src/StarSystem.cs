@@ -36,9 +36,9 @@ public class StarSystem : MonoBehaviour
                 // destroy dat
                 Planet[] planets = transform.GetComponentsInChildren<Planet>();
                 // DestroyImmediate is required in edit mode, where Destroy is deferred.
-                foreach (Planet i in planets)
+                foreach (Planet planet in planets)
                 {
-                    DestroyImmediate(i.gameObject);
+                    DestroyImmediate(planet.gameObject);
                 }
 
                 for (int i = 0; i < planetCount; i ++)
@@ -71,11 +71,11 @@ public class StarSystem : MonoBehaviour
 
             // planet placement
             Planet[] planets1 = transform.GetComponentsInChildren<Planet>();
-            foreach (Planet i in planets1)
+            foreach (Planet planet in planets1)
             {
                 // Planets sit straight above the star at star radius plus their distance; the
                 // orbit takes over in play mode.
-                i.transform.localPosition = new Vector3(0, star.Radius + i.distanceFromStar, 0);
+                planet.transform.localPosition = new Vector3(0, star.Radius + planet.distanceFromStar, 0);
             }
 
         }
