@@ -87,8 +87,8 @@ public class Jobs
         Level();
         Play("50 Thrust");
         // The press is read in Update, so the first of the 50 physics steps burns nothing.
-        Assert.Equal(100 - 49 * 0.02f * 10, Host.fuel.currentFuel, 3);
-        Assert.Equal(-49 * 0.02f * 2, Body.velocity.y, 3);
+        Assert.Equal(100 - 49 * Time.fixedDeltaTime * 10, Host.fuel.currentFuel, 3);
+        Assert.Equal(-49 * Time.fixedDeltaTime * 2, Body.velocity.y, 3);
         Assert.True(Sound && Lit("ThrusterParticleSystem"));
         Play("2");
         Assert.False(Sound || Lit("ThrusterParticleSystem"));
@@ -144,10 +144,10 @@ public class Jobs
         Play("2");
         Assert.Same(star, Player.GetComponent<PlayerPlanetController>().TetheredStar);
         Assert.True(star.GetComponent<LineRenderer>().enabled);
-        Assert.Equal(-50 / 49f * 0.02f, Body.velocity.y, 4);
+        Assert.Equal(-50 / 49f * Time.fixedDeltaTime, Body.velocity.y, 4);
         // Paused frames add no pull: the frames either side of the pause give one step each.
         Play("1 Escape", "20", "1 Escape", "1");
-        Assert.Equal(3 * -50 / 49f * 0.02f, Body.velocity.y, 3);
+        Assert.Equal(3 * -50 / 49f * Time.fixedDeltaTime, Body.velocity.y, 3);
     }
 
     [Fact]
@@ -310,7 +310,7 @@ public class Jobs
         Transform star = Host.Get("Star").transform;
         float before = star.eulerAngles.z;
         Play("50");
-        Assert.Equal(before + 50 * 10 / 60f * 360 * 0.02f, star.eulerAngles.z, 4);
+        Assert.Equal(before + 50 * 10 / 60f * 360 * Time.fixedDeltaTime, star.eulerAngles.z, 4);
     }
 
     [Fact]
@@ -321,7 +321,7 @@ public class Jobs
         Vector3 before = planet.position;
         Play("50");
         Assert.Equal(4, planet.position.magnitude, 3);
-        Assert.Equal(360 / 20f * 50 * 0.02f, Vector3.Angle(before, planet.position), 2);
+        Assert.Equal(360 / 20f * 50 * Time.fixedDeltaTime, Vector3.Angle(before, planet.position), 2);
         Assert.True(Vector3.Cross(before, planet.position).z > 0);
     }
 
